@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Shown with no members.
+/// </summary>
+public class MultiplePrefabsManager : MonoBehaviour {
+}

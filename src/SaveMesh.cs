@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Shown with empty lifecycle methods only.
+/// </summary>
+public class SaveMesh : MonoBehaviour {
+  // Use this for initialization
+  private void Start() {
+  }
+
+  // Update is called once per frame
+  private void Update() {
+  }
+}

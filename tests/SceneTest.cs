@@ -1,0 +1,72 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty player: no objects, scenes, saved keys, SDK state, and GameData
+/// at its defaults. Objects are built under an inactive root, as a loading scene holds them, and
+/// activated once their fields are set.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected readonly GameObject root;
+
+    protected SceneTest()
+    {
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        SDKManager sdk = SDKManager.Instance();
+        sdk.interstitialRequests = 0;
+        sdk.interstitialsClosed = sdk.answersPaid = false;
+        GameData.isStop = GameData.isGameOver = GameData.isWin = GameData.isDebugVersioin = false;
+        GameData.isOnSound = GameData.isOnBgm = true;
+        GameData.soundValue = GameData.bgmValue = 1;
+        GameData.gameTime = 30;
+        GameData.currentLevel = 1;
+        GameData.totalLevel = 20;
+        GameData.loadingPlayerPrefs = null;
+        root = new GameObject("Scene");
+        root.SetActive(false);
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+    }
+
+    /// <summary>A child of parent, or of the scene root.</summary>
+    protected GameObject Make(string name, GameObject parent = null, params Type[] types)
+    {
+        var made = new GameObject(name, types);
+        made.transform.SetParent((parent ?? root).transform, false);
+        return made;
+    }
+
+    protected T Add<T>(string name, GameObject parent = null) where T : Component, new()
+    {
+        return Make(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>The main camera with its music source.</summary>
+    protected AudioSource MainCamera()
+    {
+        GameObject camera = Make("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        return camera.AddComponent<AudioSource>();
+    }
+
+    /// <summary>A loading-widget prefab: a dot animator and a stripe at x 0.</summary>
+    protected static GameObject LoadingPrefab()
+    {
+        GameObject prefab = Host.Prefab("LoadingWidget");
+        LoadingWidgetControl control = prefab.AddComponent<LoadingWidgetControl>();
+        control.animation1 = prefab.AddComponent<tk2dSpriteAnimator>();
+        var stripe = new GameObject("Stripe");
+        stripe.transform.SetParent(prefab.transform, false);
+        control.LoadingStripe = stripe.AddComponent<tk2dSprite>();
+        return prefab;
+    }
+}

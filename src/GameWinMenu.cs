@@ -77,6 +77,7 @@ public class GameWinMenu : MonoBehaviour
 
 	void Start () 
 	{
+        GameData.loadingPlayerPrefs = loadingPlayerPrefs;
         // Buttons stay hidden until the rate prompt's callback calls ShowButton.
         UITween.SetTweenHide("winOverButton");
       

@@ -33,7 +33,8 @@ public class LoadingTests : SceneTest
         bool built = false;
         Host.RegisterScene("LoadLevelScene", () => built = true);
         GameData data = Make("GameData").AddComponent<GameData>();
-        root.SetActive(true);
+        GameObject scene = root;
+        scene.SetActive(true);
 
         data.StartCoroutine(GameData.WaitAndLoadLevel(2));
         Host.Run(1.9f);
@@ -43,7 +44,7 @@ public class LoadingTests : SceneTest
         Assert.True(built);
         Assert.Equal("LoadLevelScene", Application.loadedLevelName);
         Assert.True(data == null);
-        Assert.True(root == null);
+        Assert.True(scene == null);
     }
 
     [Fact]

@@ -11,7 +11,21 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
-    protected readonly GameObject root;
+    private GameObject sceneRoot;
+
+    /// <summary>The inactive root of the objects being built; a new one once it is activated.</summary>
+    protected GameObject root
+    {
+        get
+        {
+            if (sceneRoot == null || sceneRoot.activeSelf)
+            {
+                sceneRoot = new GameObject("Scene");
+                sceneRoot.SetActive(false);
+            }
+            return sceneRoot;
+        }
+    }
 
     protected SceneTest()
     {
@@ -27,8 +41,6 @@ public abstract class SceneTest : IDisposable
         GameData.currentLevel = 1;
         GameData.totalLevel = 20;
         GameData.loadingPlayerPrefs = null;
-        root = new GameObject("Scene");
-        root.SetActive(false);
     }
 
     public void Dispose()

@@ -39,10 +39,16 @@ namespace UnityEngine
         /// <summary>The key is released in the next frame.</summary>
         public static void ReleaseKey(KeyCode key) { keysUp.Add(key); }
 
-        /// <summary>Destroys every object, pending work and state, for a fresh start.</summary>
+        /// <summary>Drops every object, sending no messages, and all pending work and state, for a fresh start.</summary>
         public static void Reset()
         {
-            foreach (GameObject gameObject in GameObject.all.ToArray()) gameObject.DestroyNow();
+            foreach (GameObject gameObject in GameObject.all)
+            {
+                gameObject.destroyed = true;
+                gameObject.components.ForEach(component => component.destroyed = true);
+            }
+            GameObject.all.Clear();
+            Transform.roots.Clear();
             pendingDestroys.Clear();
             coroutines.Clear();
             delayedCalls.Clear();

@@ -23,9 +23,6 @@ public class DisplayWidgetsControl : MonoBehaviour
     }
 	void Start () 
     {
-        // Setting -1 just before reading means the check below never sees 1, so the overlay shows
-        // on every start.
-        PlayerPrefs.SetInt("Display",-1);
 		if(PlayerPrefs.GetInt("Display",-1)==1)
         {
             Destroy(gameObject);

@@ -29,6 +29,8 @@ public class StopMenu : MonoBehaviour
     {
         continueButton.OnClick += ContinueGame;
         retryButton.OnClick += OnReset;
+        // The pause toggle turned off shows the menu; turned on, as ContinueGame does, hides it.
+        stopButton.OnToggle += toggle => { if (toggle.IsOn) Hide(); else Show(); };
         transform.localScale = new Vector3(0, 0, 1);
     }
 

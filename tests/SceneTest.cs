@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +60,23 @@ public abstract class SceneTest : IDisposable
     protected T Add<T>(string name, GameObject parent = null) where T : Component, new()
     {
         return Make(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>What the scripts and the SDK stand-in print while act runs.</summary>
+    protected static string Output(Action act)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     /// <summary>The main camera with its music source.</summary>

@@ -15,7 +15,7 @@ public class FlashControlScale : MonoBehaviour {
 
         // Keeps the starting scale in the public field.
         localScale = gameObject.transform.localScale;
-	    
+        StartCoroutine(loop());
 	}
 	
 	// Update is called once per frame
@@ -29,19 +29,21 @@ public class FlashControlScale : MonoBehaviour {
         {
             yield return new  WaitForSeconds(deltaTime*1);
             Debug.Log("Loop");
-            flash();
+            yield return StartCoroutine(flash());
         }
     }
 
     /// <summary>
-    /// Only logs and waits; it scales nothing.
+    /// Shrinks to localScale * scale, waits, restores localScale and waits again.
     /// </summary>
     IEnumerator flash()
     {
         
         Debug.Log("scale");
+        transform.localScale = localScale * scale;
         yield return new WaitForSeconds(deltaTime);
         Debug.Log("Local");
+        transform.localScale = localScale;
         
         yield return new WaitForSeconds(deltaTime);
        

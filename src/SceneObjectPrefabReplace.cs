@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the settings for replacing a scene object with a prefab instance.
+/// Replaces a scene object with a prefab instance.
 /// </summary>
 public class SceneObjectPrefabReplace : MonoBehaviour {
   public GameObject targetPrefab;
@@ -12,6 +12,19 @@ public class SceneObjectPrefabReplace : MonoBehaviour {
 
   //可以按照unity的操作习惯忽略本地缩放，使用预制体的本地缩放将自己覆盖
   public bool ignoreLocalScale;
+
+  /// <summary>
+  /// Replaces this object with a copy of targetPrefab, or when that is empty the prefab of this
+  /// object's name from prefabList.
+  /// </summary>
+  [ContextMenu("Replace")]
+  public void Replace() {
+    GameObject prefab = targetPrefab != null ? targetPrefab : prefabList.GetPrefab(gameObject.name);
+    GameObject copy = Instantiate(prefab);
+    copy.name = prefab.name;
+    CopyTransformInfo(transform, copy.transform, usePrefabName, ignoreLocalScale);
+    DestroyImmediate(gameObject);
+  }
 
   /// <summary>
   /// Puts target in source's place: same parent, sibling order, local position and rotation. The

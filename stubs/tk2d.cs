@@ -36,7 +36,7 @@ public class tk2dUIItem : MonoBehaviour
 /// <summary>A click flips it; a changed value raises OnToggle.</summary>
 public class tk2dUIToggleButton : tk2dUIItem
 {
-    private bool isOn = true;
+    private bool isOn;
 
     public event Action<tk2dUIToggleButton> OnToggle;
 

@@ -14,6 +14,7 @@ public class ScreenTests : SceneTest {
     menu.retryButton = Add<tk2dUIItem>("Retry", menu.gameObject);
     menu.backButton = Add<tk2dUIItem>("Back", menu.gameObject);
     menu.stopButton = Add<tk2dUIToggleButton>("Pause");
+    menu.stopButton.IsOn = true;
     Add<physicStop>("Physics");
     LoadingWidgetControl mover = Add<LoadingWidgetControl>("Mover");
     mover.LoadingStripe = Add<tk2dSprite>("Stripe", mover.gameObject);

@@ -25,7 +25,6 @@ namespace UnityEngine
             return (float)(Math.Acos(dot) * 180 / Math.PI);
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -41,7 +40,6 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -96,16 +94,16 @@ namespace UnityEngine
         /// <summary>Rotates z degrees around z, then x around x, then y around y.</summary>
         public static Quaternion Euler(float x, float y, float z)
         {
-            return Axis(0, y) * Axis(1, x) * Axis(2, z);
+            return Around(new Vector3(0, 1, 0), y) * Around(new Vector3(1, 0, 0), x) * Around(new Vector3(0, 0, 1), z);
         }
 
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-        private static Quaternion Axis(int axis, float degrees)
+        private static Quaternion Around(Vector3 axis, float degrees)
         {
             double half = degrees * Math.PI / 360;
-            float s = (float)Math.Sin(half), c = (float)Math.Cos(half);
-            return axis == 0 ? new Quaternion(0, s, 0, c) : axis == 1 ? new Quaternion(s, 0, 0, c) : new Quaternion(0, 0, s, c);
+            Vector3 turned = axis * (float)Math.Sin(half);
+            return new Quaternion(turned.x, turned.y, turned.z, (float)Math.Cos(half));
         }
 
         /// <summary>Euler angles in Unity's order, each in 0..360.</summary>
@@ -163,7 +161,6 @@ namespace UnityEngine
         public float a;
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
         public static Color Lerp(Color from, Color to, float t)
         {

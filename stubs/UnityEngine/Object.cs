@@ -41,7 +41,7 @@ namespace UnityEngine
             GameObject copy = GameObject.Copy(source, map);
             foreach (KeyValuePair<Object, Object> pair in map)
             {
-                if (pair.Key is Component) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+                if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             }
             copy.name = source.name + "(Clone)";
             copy.SetActive(source.activeSelf);

@@ -85,12 +85,10 @@ using UnityEngine;
 			    }
 			    cPoint = cPoint - panCenter;
 			    int sign = 0;
-                // Vector2.Angle is unsigned (0 to 180), so comparing the atan of the current and
-                // previous vectors gives the direction. For example, going from (1,0) to (1,1)
-                // compares 0 with 0.785, which adds +45 degrees.
-                float ctemp = Mathf.Atan(cPoint.y / cPoint.x);
-                float stemp = Mathf.Atan(sPoint.y / sPoint.x);
-			    if (ctemp > stemp) {
+                // Vector2.Angle is unsigned (0 to 180), so the cross product of the previous and
+                // current vectors gives the direction: positive is anticlockwise, which adds. For
+                // example, going from (1,0) to (1,1) gives 1, which adds +45 degrees.
+			    if (sPoint.x * cPoint.y - sPoint.y * cPoint.x > 0) {
                     sign = 1;
 			    }else{
 				    sign =-1;

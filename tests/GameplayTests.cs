@@ -86,15 +86,17 @@ public class GameplayTests : SceneTest {
   }
 
   [Fact]
-  public void SteeringWheelTurnsClockwiseAndStopsAtOneTurn() {
+  public void SteeringWheelCountsEachWayRoundAndStopsAtOneTurn() {
     PanCtrl wheel = Wheel();
-    for (int degrees = 90; degrees >= 0; degrees -= 30) Touch(degrees == 90 ? TouchPhase.Began : TouchPhase.Moved, degrees);
-    Assert.Equal(-90, wheel.angle, 2);
-    Touch(TouchPhase.Ended, 0);
-
-    wheel.angle = 300;
-    for (int degrees = 0; degrees <= 90; degrees += 30) Touch(degrees == 0 ? TouchPhase.Began : TouchPhase.Moved, degrees);
-    Assert.Equal(360, wheel.angle);
+    Touch(TouchPhase.Began, 0);
+    for (int degrees = 10; degrees <= 370; degrees += 10) {
+      Touch(TouchPhase.Moved, degrees);
+      Assert.Equal(System.Math.Min(degrees, 360), wheel.angle, 1);
+    }
+    for (int degrees = 360; degrees >= -370; degrees -= 10) {
+      Touch(TouchPhase.Moved, degrees);
+      Assert.Equal(System.Math.Max(degrees - 10, -360), wheel.angle, 1);
+    }
   }
 
   [Fact]

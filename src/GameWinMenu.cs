@@ -161,8 +161,10 @@ public class GameWinMenu : MonoBehaviour
         // The level is advanced before loading, so the loading scene sees the new number.
         GameData.currentLevel++;
         if (GameData.currentLevel > GameData.totalLevel)
+        {
             GameData.LoadChooseLevel();
-        // The loading overlay and delayed load still run after LoadChooseLevel on the last level.
+            return;
+        }
         GameData.InstantiateLoading();
         StartCoroutine(GameData.WaitAndLoadLevel(1));
         

@@ -110,13 +110,13 @@ public class ImageSlot : MonoBehaviour {
         if (this.currentPercent != this.targetPercent) {
             // MoveTowards never overshoots, so the equality test above eventually holds and the
             // tweens are stopped.
+            bool isFalling = this.currentPercent > this.targetPercent;
             this.currentPercent = Mathf.MoveTowards(this.currentPercent, this.targetPercent,
               this.maxDelataSpeed * Time.deltaTime);
             FreshPercentInfo();
-            // After the step the value still lies on the starting side of the target, so this
-            // picks the direction of travel: falling plays the down tweens, rising plays the up
-            // tweens.
-            if (this.currentPercent > this.targetPercent) {
+            // The direction of travel is taken before the step, which may reach the target in one
+            // frame: falling plays the down tweens, rising plays the up tweens.
+            if (isFalling) {
                 ToggleFillTweening(this.downFillTweening, true);
             }
             else {
@@ -227,7 +227,7 @@ public class ImageSlot : MonoBehaviour {
 
         if(text != null) {
             if (onlyShowPercent) {
-                text.text = currentPercent.ToString(strFormat) + trail;
+                text.text = (currentPercent * 100).ToString(strFormat) + trail;
             }
             else if(onlyShowCurrent) {
                 text.text = currentSlot.ToString(strFormat) + trail;

@@ -70,7 +70,7 @@ public class MultipleRename : MonoBehaviour {
         //末尾带有括号但前方不是括号包围
         else if (lastCircularBracket != -1 && CheckDuplicationIntegerNumber(
                    tmpName.Substring(lastCircularBracket + 1))) {
-            tmpName = tmpName.Substring(lastCircularBracket);
+            tmpName = tmpName.Substring(0, lastCircularBracket);
         }
 
         // Trims the space that is left before the removed bracket.

@@ -64,8 +64,8 @@ using UnityEngine;
                 for (int i = 0; i < Input.touchCount; i++)
                 {
                     Touch control = Input.GetTouch(i);
-                    // The wheel is released only when that same finger reaches the Ended phase.
-                    if (control.phase == TouchPhase.Ended && control.fingerId == fId)
+                    // The wheel is released only when that same finger ends or is cancelled.
+                    if ((control.phase == TouchPhase.Ended || control.phase == TouchPhase.Canceled) && control.fingerId == fId)
                     {
                         isTouch = false;
                         sprite.color = new Color(1, 1, 1, 0.6f);

@@ -30,8 +30,8 @@ public class StartSurfaceButtonControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the duration so callers can wait. With time 1, the reveal starts at 0.5 s and its
-    /// tweens end at 1.5 s.
+    /// Returns how long the reveal takes so callers can wait. With time 1, the reveal starts at
+    /// 0.5 s and its tweens end at 1.5 s.
     /// </summary>
     public float OpenBox(float time = 1)
     {
@@ -39,7 +39,7 @@ public class StartSurfaceButtonControl : MonoBehaviour
         animator.GetComponent<tk2dSpriteAnimator>().Play("Open");
         StartCoroutine(ShowPic(deltaTime));
 
-        return deltaTime;
+        return deltaTime * 1.5f;
     }
 
     IEnumerator ShowPic(float sec)

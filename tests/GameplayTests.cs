@@ -189,6 +189,7 @@ public class GameplayTests : SceneTest {
     Assert.False(gauge.upFillTweening[0].isTweening);
     Assert.Equal(Vector3.zero, gauge.upFillTweening[0].transform.localScale);
 
+    gauge.maxDelataSpeed = 100;
     gauge.FreshInfo(10);
     Host.Frame();
     Assert.True(gauge.downFillTweening[0].isTweening);
@@ -212,8 +213,8 @@ public class GameplayTests : SceneTest {
     gauge.FreshInfo(20, true);
     Assert.Equal("20t", gauge.text.text);
     gauge.onlyShowPercent = true;
-    gauge.FreshInfo(80, true);
-    Assert.Equal("1t", gauge.text.text);
+    gauge.FreshInfo(40, true);
+    Assert.Equal("50t", gauge.text.text);
 
     Host.Frame();
     Assert.Equal(Vector3.zero, gauge.warningImage.rectTransform.localScale);

@@ -148,7 +148,7 @@ public class ScreenTests : SceneTest {
     Assert.Equal(Vector3.zero, box.t_Pic.transform.localScale + box.t_txt.transform.localScale);
     Assert.False(box.animator.Playing);
 
-    Assert.Equal(1, box.OpenBox(1));
+    Assert.Equal(1.5f, box.OpenBox(1));
     Assert.Equal("Open", box.animator.CurrentClip);
     Host.Run(0.48f);
     Assert.Equal(Vector3.zero, box.t_txt.transform.localScale);

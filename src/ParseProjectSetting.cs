@@ -1,7 +1,4 @@
 using UnityEngine;
 
-/// <summary>
-/// Shown with no members.
-/// </summary>
 public class ParseProjectSetting : MonoBehaviour {
 }

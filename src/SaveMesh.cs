@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Shown with empty lifecycle methods only.
-/// </summary>
 public class SaveMesh : MonoBehaviour {
   // Use this for initialization
   private void Start() {

@@ -19,7 +19,7 @@ using UnityEngine;
 	    private tk2dSprite sprite;
         public float backSpeed = 50.0f;
 
-	    private int fint = -1;
+	    private int touchIndex = -1;
 	    // Use this for initialization
 	    void Start () {
 		    // The screen centre is computed once, so the wheel must not move on screen after
@@ -53,7 +53,7 @@ using UnityEngine;
 				        sprite.color = new Color (1,1,1,1);
 				        fId = tempcontrol.fingerId;
 				        nowTouch = tempcontrol;
-                        fint = i;
+                        touchIndex = i;
                         cPoint.Set(nowTouch.position.x, nowTouch.position.y);
                         cPoint = cPoint - panCenter;
                         sPoint = cPoint;
